@@ -103,6 +103,9 @@ namespace Toolbox.Tests
             menu.KeyDown();
             menu.KeyDown();
             Assert.Equal(Enumerable.Range(2, 7).Select(i => i == 4 ? "ITEM 4" : "item " + i), Rows());
+            menu.ClearItems("i");
+            menu.Refresh();
+            Assert.Equal(new[] { "sub..." }, Rows());
         }
 
         [Fact]

@@ -158,10 +158,11 @@ namespace Toolbox.Overlay
             {
                 int index = this._DisplayIndex + j;
                 // Wraps past the end back to the start, which only happens when _DisplayIndex was
-                // not just set from a found selection.
+                // not just set from a found selection; a stale one from a longer menu may lie more
+                // than one length past the end.
                 if (index >= this._Collection.Length)
                 {
-                    index -= this._Collection.Length;
+                    index %= this._Collection.Length;
                 }
                 this._Buffer[j] = this._Collection[index];
                 if (this._Buffer[j].Name == this._Selected.Name)
