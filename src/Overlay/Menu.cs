@@ -71,7 +71,7 @@ namespace Toolbox.Overlay
         {
             // Fills the overlay text before it is made visible, so old content never shows.
             this.Refresh();
-            DirectXProxy.GPML_ShowText(4, true);
+            DirectXProxy.GPML_ShowText(_INDEX, true);
             this._Visible = true;
             if (this.VisibleChanged != null)
             {
@@ -81,7 +81,7 @@ namespace Toolbox.Overlay
 
         public void Hide()
         {
-            DirectXProxy.GPML_ShowText(4, false);
+            DirectXProxy.GPML_ShowText(_INDEX, false);
             if (this._ResetOnHide)
             {
                 // Reset redraws while the text is already hidden, so it is ready for the next
@@ -106,7 +106,7 @@ namespace Toolbox.Overlay
         {
             // Every overlay call in this class uses the same text identifier, so this clears the
             // one block the menu draws.
-            DirectXProxy.GPML_Flush(4);
+            DirectXProxy.GPML_Flush(_INDEX);
             this.PopulateBuffer();
             string text = "";
             foreach (DisplayItem item in this._Buffer)
@@ -115,7 +115,7 @@ namespace Toolbox.Overlay
             }
             // Joining adds a newline after every row, and Trim drops the trailing one.
             text = text.Trim(new char[] { '\n' });
-            DirectXProxy.GPML_SetTextMultilineData(4, this._X, this._Y, text, this._Color, this._Background, this._FontSize, this._Bold, this._Width, this._Height, this._Font);
+            DirectXProxy.GPML_SetTextMultilineData(_INDEX, this._X, this._Y, text, this._Color, this._Background, this._FontSize, this._Bold, this._Width, this._Height, this._Font);
         }
 
         private void PopulateBuffer()
