@@ -130,26 +130,26 @@ namespace Toolbox.Overlay
             {
                 this._Buffer = new DisplayItem[this._DisplayLimit];
             }
-            int num = -1;
+            int selectedIndex = -1;
             for (int i = 0; i < this._Collection.Length; i++)
             {
                 if (this._Collection[i].Name.CompareTo(this._Selected.Name) == 0)
                 {
-                    num = i;
+                    selectedIndex = i;
                     break;
                 }
             }
-            if (num != -1)
+            if (selectedIndex != -1)
             {
                 // Scrolls so the selected entry becomes the top row, unless that would leave the
                 // window short at the end. With 10 entries and 7 rows the largest start is 3: a
                 // selection at 2 starts the window at 2, a selection at 5 starts it at 3 and shows
                 // entries 3 to 9.
-                if (num <= (this._Collection.Length - this._Buffer.Length))
+                if (selectedIndex <= (this._Collection.Length - this._Buffer.Length))
                 {
-                    this._DisplayIndex = num;
+                    this._DisplayIndex = selectedIndex;
                 }
-                if (num > (this._Collection.Length - this._Buffer.Length))
+                if (selectedIndex > (this._Collection.Length - this._Buffer.Length))
                 {
                     this._DisplayIndex = this._Collection.Length - this._Buffer.Length;
                 }
@@ -180,12 +180,12 @@ namespace Toolbox.Overlay
                 // Starts with the last entry so that moving up from the first entry wraps to the
                 // last. For [A, B, C] with A selected, the loop stops at once and C is selected.
                 DisplayItem item = this._Collection[this._Collection.Length - 1];
-                int num = 0;
+                int selectedIndex = 0;
                 for (int i = 0; i < this._Collection.Length; i++)
                 {
                     if (this._Collection[i].Name.CompareTo(this._Selected.Name) == 0)
                     {
-                        num = i;
+                        selectedIndex = i;
                         this.Selected = new NameType(item.Name, item.Type);
                         break;
                     }
@@ -195,7 +195,7 @@ namespace Toolbox.Overlay
                 }
                 // The selection was on the top visible row, so the window scrolls up one, wrapping
                 // to the last full window below zero.
-                if (num <= this._DisplayIndex)
+                if (selectedIndex <= this._DisplayIndex)
                 {
                     this._DisplayIndex--;
                     if (this._DisplayIndex < 0)
@@ -218,12 +218,12 @@ namespace Toolbox.Overlay
                 // Mirrors KeyUp: the loop runs backwards, so item holds the entry after the one
                 // checked, and moving down from the last entry wraps to the first.
                 DisplayItem item = this._Collection[0];
-                int num = 0;
+                int selectedIndex = 0;
                 for (int i = this._Collection.Length - 1; i >= 0; i--)
                 {
                     if (this._Collection[i].Name.CompareTo(this._Selected.Name) == 0)
                     {
-                        num = i;
+                        selectedIndex = i;
                         this.Selected = new NameType(item.Name, item.Type);
                         break;
                     }
@@ -231,7 +231,7 @@ namespace Toolbox.Overlay
                 }
                 // The selection was on the bottom visible row, so the window scrolls down one and
                 // wraps to 0 past the last full window.
-                if (num >= ((this._DisplayIndex + this._Buffer.Length) - 1))
+                if (selectedIndex >= ((this._DisplayIndex + this._Buffer.Length) - 1))
                 {
                     this._DisplayIndex++;
                     if (this._DisplayIndex > (this._Collection.Length - this._Buffer.Length))
@@ -304,13 +304,13 @@ namespace Toolbox.Overlay
         public DisplayItem[] CreateCollection(string menu)
         {
             ArrayList list = new ArrayList();
-            foreach (string str in this._Menus.ChildrenOf(menu))
+            foreach (string menuKey in this._Menus.ChildrenOf(menu))
             {
-                list.Add(new DisplayItem(str, this._Menus[str].Text + "...", Type.Menu));
+                list.Add(new DisplayItem(menuKey, this._Menus[menuKey].Text + "...", Type.Menu));
             }
-            foreach (string str2 in this._Items.ChildrenOf(menu))
+            foreach (string itemKey in this._Items.ChildrenOf(menu))
             {
-                list.Add(new DisplayItem(str2, this._Items[str2].Text, Type.Item));
+                list.Add(new DisplayItem(itemKey, this._Items[itemKey].Text, Type.Item));
             }
             DisplayItem[] itemArray = new DisplayItem[list.Count];
             for (int i = 0; i < itemArray.Length; i++)
