@@ -12,7 +12,6 @@ namespace Toolbox.Overlay
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.Drawing;
     using Toolbox.Proxy;
 
     public class Menu
@@ -39,7 +38,7 @@ namespace Toolbox.Overlay
         private bool _Background;
         private bool _Visible;
         private byte _Font;
-        private byte _FontSize = 0x10;
+        private byte _FontSize = 16;
         private bool _Bold;
         /// <summary>
         /// The rows currently drawn, a window into _Collection.
@@ -114,7 +113,7 @@ namespace Toolbox.Overlay
                 text = text + item.Text + "\n";
             }
             // Joining adds a newline after every row, and Trim drops the trailing one.
-            text = text.Trim(new char[] { '\n' });
+            text = text.Trim('\n');
             DirectXProxy.GPML_SetTextMultilineData(_INDEX, this._X, this._Y, text, this._Color, this._Background, this._FontSize, this._Bold, this._Width, this._Height, this._Font);
         }
 
@@ -456,7 +455,7 @@ namespace Toolbox.Overlay
         {
             get
             {
-                return Convert.ToInt32(this._X);
+                return this._X;
             }
             set
             {
@@ -470,7 +469,7 @@ namespace Toolbox.Overlay
         {
             get
             {
-                return Convert.ToInt32(this._Y);
+                return this._Y;
             }
             set
             {
