@@ -201,12 +201,8 @@ namespace Toolbox.Overlay
                     {
                         this._DisplayIndex = this._Collection.Length - this._Buffer.Length;
                     }
-                    this.Refresh();
                 }
-                else
-                {
-                    this.Refresh();
-                }
+                this.Refresh();
             }
         }
 
@@ -237,12 +233,8 @@ namespace Toolbox.Overlay
                     {
                         this._DisplayIndex = 0;
                     }
-                    this.Refresh();
                 }
-                else
-                {
-                    this.Refresh();
-                }
+                this.Refresh();
             }
         }
 
